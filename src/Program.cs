@@ -19,7 +19,7 @@ namespace ConsoleApp7
             if (File.Exists(args[0] + ".raw")) { File.Delete(args[0] + ".raw"); }
             FileStream fs = new FileStream(args[0], FileMode.Open);
             FileStream fd = new FileStream(args[0]+".raw", FileMode.CreateNew);
-            byte[] header = new byte[512];
+            byte[] sector = new byte[512];
             // Size in whole megabytes, e.g. 3,670,016 bytes gives 3; a trailing partial megabyte
             // is never scanned, and images of 4096 TB or more overflow the four-byte field.
             uint index = (uint)(fs.Length / 1024 / 1024);
@@ -27,11 +27,11 @@ namespace ConsoleApp7
             while (fs.Position < fs.Length / 1024 / 1024 * 1048576)
             {
                 bool empty = true;
-                fs.Read(header, 0, header.Length);
-                for (int i = 0; i < header.Length; i++)
+                fs.Read(sector, 0, sector.Length);
+                for (int i = 0; i < sector.Length; i++)
                 {
                     // One non-zero byte makes the sector worth storing.
-                    if (header[i] != 0) { empty = false; break; }
+                    if (sector[i] != 0) { empty = false; break; }
                 }
                 if (!empty)
                 {
@@ -39,7 +39,7 @@ namespace ConsoleApp7
                     // zero-based index, e.g. position 1024 means sector 1.
                     index = (uint)(fs.Position / 512 - 1);
                     fd.Write(BitConverter.GetBytes(index), 0, 4);
-                    fd.Write(header, 0, header.Length);
+                    fd.Write(sector, 0, sector.Length);
                     Console.WriteLine("{0}", index);
                 }
             }
