@@ -37,7 +37,7 @@ namespace ConsoleApp7
                 {
                     // Position is past the sector just read, so subtracting one gives its
                     // zero-based index, e.g. position 1024 means sector 1.
-                    index = (uint)(fs.Position / 512 - 1);
+                    index = (uint)(fs.Position / sector.Length - 1);
                     fd.Write(BitConverter.GetBytes(index), 0, 4);
                     fd.Write(sector, 0, sector.Length);
                     Console.WriteLine("{0}", index);
